@@ -1,0 +1,565 @@
+using pelnovel;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Tekla.BIM.DirectManipulation.Services.Graphics;
+using Tekla.BIM.DirectManipulation.Services.Manipulators;
+using CS_Create_Curve_Net_m119;
+using Tekla.BIM.DirectManipulation.Services.Controls;
+using Tekla.Structures.Geometry3d;
+using Tekla.BIM.DirectManipulation.Services.Interaction;
+using Constants = CS_Create_Curve_Net_m119.Constants;
+using Tekla.Common.Geometry;
+using Tekla.BIM.DirectManipulation.Services.Toleration;
+
+namespace CS_Create_Curve_Net_m119
+{
+    public class PointManipulator : Manipulator
+    {
+        private readonly Tekla.Structures.Model.Component component;
+        private readonly Tekla.Structures.Model.Model model;
+        private int stepCount;
+        private int selectedCreateType;
+        private int selectedPointIndex;
+        private Constants.CurveType selectedCurveType;
+        private List<Point> inputPoints;
+        private List<Point> interpolatedPoints;
+        private List<Point> curvePoints;
+        private UpDownButtonControl stepControl;
+        private UpDownButtonControl weightControl;
+        private DropDownListControl createTypeControl;
+        private DropDownListControl curveTypeControl;
+
+        public PointManipulator(Tekla.Structures.Model.Component component, UpDownButtonControl stepControl, UpDownButtonControl weightControl,
+            DropDownListControl createTypeControl, DropDownListControl curveTypeControl) : base(null)
+        {
+            if (component != null)
+            {
+                this.component = component;
+                this.model = new Tekla.Structures.Model.Model();
+                this.ReadInputPoints();
+                this.stepControl = stepControl;
+                stepControl.UpButtonClicked += new ControlEventHandler(this.OnStepUp);
+                stepControl.DownButtonClicked += new ControlEventHandler(this.OnStepDown);
+                this.weightControl = weightControl;
+                weightControl.UpButtonClicked += new ControlEventHandler(this.OnWeightUp);
+                weightControl.DownButtonClicked += new ControlEventHandler(this.OnWeightDown);
+                this.createTypeControl = createTypeControl;
+                createTypeControl.StateChanged += new ControlEventHandler(this.OnCreateTypeChanged);
+                this.curveTypeControl = curveTypeControl;
+                curveTypeControl.StateChanged += new ControlEventHandler(this.OnCurveTypeChanged);
+
+                int createType = 0;
+                int step = 0;
+                int curveType = 0;
+                component.GetAttribute("CS_IntXXX", ref step);
+                component.GetAttribute("CS_CurveTypeXXX", ref curveType);
+                component.GetAttribute("CS_CreateTypeXXX", ref createType);
+
+                stepCount = step;
+                selectedCreateType = createType;
+                selectedCurveType = (Constants.CurveType)curveType;
+
+                // The stored attribute values are used directly as list indexes, so they must lie
+                // within the item counts. Missing attributes stay 0 and select the first item.
+                createTypeControl.SelectedItem = createTypeControl.Items[selectedCreateType];
+                curveTypeControl.SelectedItem = curveTypeControl.Items[curveType];
+
+                // A negative count becomes 1. Zero is kept, which gives one sample per segment.
+                if (stepCount < 0)
+                {
+                    stepCount = 1;
+                }
+
+                // Each segment is sampled stepCount + 1 times.
+                interpolatedPoints = this.GetInterpolatedPoints(stepCount + 1);
+                int matching = -1;
+                // If the attribute is absent, the index stays -1, meaning no point is selected.
+                component.GetAttribute("CS_IntYYY", ref matching);
+                selectedPointIndex = matching;
+
+                // For non-Bezier types the displayed curve is the interpolated one. For Bezier it
+                // is built from weighted control points.
+                if (selectedCurveType != Constants.CurveType.Bezier)
+                {
+                    curvePoints = interpolatedPoints;
+                }
+                else
+                {
+                    curvePoints = this.GetBezierPoints(stepCount + 1);
+                }
+            }
+        }
+
+        private void OnCurveTypeChanged(ControlBase control)
+        {
+            int selectedIndex = this.curveTypeControl.Items.IndexOf(this.curveTypeControl.SelectedItem);
+
+            // The component is written only when the choice really differs, which avoids a rebuild
+            // on a no-op event.
+            if (selectedIndex != (int)this.selectedCurveType)
+            {
+                this.component.SetAttribute("CS_CurveTypeXXX", selectedIndex);
+                this.ModifyComponent();
+            }
+        }
+
+        private void OnWeightDown(ControlBase control)
+        {
+            // A negative index means no point is selected, so the weight change applies to every
+            // input point.
+            if (this.selectedPointIndex >= 0)
+            {
+                double d3 = 0.0;
+                this.component.GetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), ref d3);
+                // A positive weight drops by one. Anything else is stored as zero.
+                if (Compare.GT(d3, 0.0))
+                {
+                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), d3 -= 1.0);
+                }
+                else
+                {
+                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), 0.0);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < this.inputPoints.Count; i++)
+                {
+                    double d4 = 0.0;
+                    this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref d4);
+                    if (Compare.GT(d4, 0.0))
+                    {
+                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), d4 -= 1.0);
+                    }
+                    else
+                    {
+                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), 0.0);
+                    }
+                }
+            }
+            this.ModifyComponent();
+        }
+        private void OnWeightUp(ControlBase control)
+        {
+            if (this.selectedPointIndex >= 0)
+            {
+                double d3 = 0.0;
+                this.component.GetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), ref d3);
+                // A non-negative weight rises by one. A negative stored weight is reset to zero
+                // instead.
+                if (Compare.GE(d3, 0.0))
+                {
+                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), d3 += 1.0);
+                }
+                else
+                {
+                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), 0.0);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < this.inputPoints.Count; i++)
+                {
+                    double d4 = 0.0;
+                    this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref d4);
+                    if (Compare.GE(d4, 0.0))
+                    {
+                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), d4 += 1.0);
+                    }
+                    else
+                    {
+                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), 0.0);
+                    }
+                }
+            }
+            this.ModifyComponent();
+        }
+
+        private void OnCreateTypeChanged(ControlBase control)
+        {
+            int selectedIndex = this.createTypeControl.Items.IndexOf(this.createTypeControl.SelectedItem);
+
+            // The component is rebuilt only on an actual change of creation type.
+            if (selectedIndex != this.selectedCreateType)
+            {
+                this.component.SetAttribute("CS_CreateTypeXXX", selectedIndex);
+                this.ModifyComponent();
+            }
+        }
+
+        private void OnStepDown(ControlBase control)
+        {
+            // There is no lower bound here. A negative stored count is replaced by 1 the next time
+            // the constructor reads it.
+            this.stepCount--;
+            this.component.SetAttribute("CS_IntXXX", this.stepCount);
+            this.ModifyComponent();
+        }
+
+        private void OnStepUp(ControlBase control)
+        {
+            this.stepCount++;
+            this.component.SetAttribute("CS_IntXXX", this.stepCount);
+            this.ModifyComponent();
+        }
+
+        public event UpdatedEvent Updated;
+
+        protected override void OnInitialize()
+        {
+        }
+
+        protected override void UpdateView()
+        {
+            // Handles, graphics and child manipulators are cleared first, so repeated updates do
+            // not stack duplicates.
+            this.HandleInteractor.Clear();
+            this.GraphicsContext.Clear();
+            this.ManipulatorManager.Clear();
+
+            this.CreateHandles();
+            this.CreateLengthTexts();
+        }
+
+        protected override void DoDispose()
+        {
+            // Unsubscribing works with new delegates, because delegate removal matches by target
+            // and method.
+            this.stepControl.UpButtonClicked -= new ControlEventHandler(this.OnStepUp);
+            this.stepControl.DownButtonClicked -= new ControlEventHandler(this.OnStepDown);
+            this.createTypeControl.StateChanged -= new ControlEventHandler(this.OnCreateTypeChanged);
+            this.curveTypeControl.StateChanged -= new ControlEventHandler(this.OnCurveTypeChanged);
+            this.weightControl.UpButtonClicked -= new ControlEventHandler(this.OnWeightUp);
+            this.weightControl.DownButtonClicked -= new ControlEventHandler(this.OnWeightDown);
+
+            base.DoDispose();
+
+        }
+
+        private bool ContainsInputPoint(Point point)
+        {
+            bool flag = false;
+            using (List<Point>.Enumerator enumerator = this.inputPoints.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    Point current = enumerator.Current;
+                    bool flag3 = Geo.CompareTwoPoints3D(point, current);
+                    if (!flag3)
+                    {
+                        continue;
+                    }
+                    flag = true;
+                    break;
+                }
+            }
+            return flag;
+        }
+
+
+
+        private List<Point> GetBezierPoints(int pointsPerSegment)
+        {
+            List<ControlPoint> list = new List<ControlPoint>();
+            for (int i = 0; i < this.inputPoints.Count; i++)
+            {
+                double num = 0.0;
+                // A point without a stored weight gets weight 0.
+                this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref num);
+                list.Add(new ControlPoint(this.inputPoints[i], num));
+            }
+            // The total sample count is pointsPerSegment times the number of control points.
+            return Constants.GetBezierCurve(pointsPerSegment * list.Count, list);
+        }
+
+        private List<Point> GetInterpolatedPoints(int pointsPerSegment)
+        {
+            List<Point> list = new List<Point>();
+            if (this.inputPoints.Count > 2)
+            {
+                int count = this.inputPoints.Count;
+                // The sample count is (count - 1) segments times pointsPerSegment, plus one for
+                // the last input point. For example, 4 input points and 3 per segment give 3 * 4 -
+                // 2 = 10 samples.
+                double[] array = new double[(pointsPerSegment * count - (pointsPerSegment - 1))];
+                double[] array2 = new double[(pointsPerSegment * count - (pointsPerSegment - 1))];
+                double[] array3 = new double[(pointsPerSegment * count - (pointsPerSegment - 1))];
+                List<double> list2;
+                List<double> list3;
+                List<double> list4;
+                List<double> list5;
+                this.GetCoordinateLists(out list2, out list3, out list4, out list5);
+                CubicInterpolation cubicInterpolation = new CubicInterpolation(null);
+                double[] array4 = cubicInterpolation.CalcCoefficients(list5, list2);
+                double[] array5 = cubicInterpolation.CalcCoefficients(list5, list3);
+                double[] array6 = cubicInterpolation.CalcCoefficients(list5, list4);
+                // Sample index i is used directly as the curve parameter, so each input point is
+                // reproduced at i = n * pointsPerSegment.
+                for (int i = 0; i < array.Length; i++)
+                {
+                    array[i] = cubicInterpolation.Interpolate(i, array4, list5, list2);
+                    array2[i] = cubicInterpolation.Interpolate(i, array5, list5, list3);
+                    array3[i] = cubicInterpolation.Interpolate(i, array6, list5, list4);
+                    list.Add(new Point(array[i], array2[i], array3[i]));
+                }
+            }
+            else
+            {
+                list = this.inputPoints;
+                // This branch needs at least two input points. It puts one point halfway between
+                // the first two.
+                Point p = this.inputPoints[0] + this.inputPoints[1]; p.X /= 2.0; p.Y /= 2.0; p.Z /= 2.0;
+                list.Insert(1, p);
+            }
+            return list;
+        }
+
+        private void GetCoordinateLists(out List<double> xValues, out List<double> yValues, out List<double> zValues, out List<double> parameters)
+        {
+            xValues = new List<double>();
+            yValues = new List<double>();
+            zValues = new List<double>();
+            parameters = new List<double>();
+            int num = 0;
+            foreach (Point current in this.inputPoints)
+            {
+                xValues.Add(current.X);
+                yValues.Add(current.Y);
+                zValues.Add(current.Z);
+                // Input point n sits at parameter n * (stepCount + 1). Integer sample indices
+                // therefore land exactly on input points at multiples of the per-segment count,
+                // which matches the stepCount + 1 passed in by the constructor.
+                parameters.Add((double)(num * (this.stepCount + 1)));
+                num++;
+            }
+        }
+
+        private void ModifyComponent()
+        {
+            Tekla.Structures.Model.ComponentInput componentInput = new Tekla.Structures.Model.ComponentInput();
+            // The edited input points are written back as the component's only input polygon
+            // before Modify, so the model rebuilds from them.
+            bool flag = componentInput.AddInputPolygon(Geo.ConvertPolygon(this.inputPoints));
+            bool flag2 = this.component.SetComponentInput(componentInput);
+            bool flag3 = this.component.Modify();
+            // After the component is modified, this instance stops reacting to the controls. Only
+            // the Updated event is raised from here on.
+            this.stepControl.UpButtonClicked -= new ControlEventHandler(this.OnStepUp);
+            this.stepControl.DownButtonClicked -= new ControlEventHandler(this.OnStepDown);
+            this.createTypeControl.StateChanged -= new ControlEventHandler(this.OnCreateTypeChanged);
+            this.curveTypeControl.StateChanged -= new ControlEventHandler(this.OnCurveTypeChanged);
+            this.weightControl.UpButtonClicked -= new ControlEventHandler(this.OnWeightUp);
+            this.weightControl.DownButtonClicked -= new ControlEventHandler(this.OnWeightDown);
+            this.OnUpdated();
+        }
+
+        private void OnUpdated()
+        {
+            bool flag = this.Updated != null;
+            if (flag)
+            {
+                this.Updated(this);
+            }
+        }
+
+        private void ReadInputPoints()
+        {
+            int num = 0;
+            System.Collections.ArrayList arrayList = new System.Collections.ArrayList();
+            // Only the first input item is read, and its data is taken as the list of polygon
+            // points.
+            foreach (Tekla.Structures.Model.InputItem current in component.GetComponentInput())
+            {
+                if (num == 0)
+                {
+                    arrayList = (System.Collections.ArrayList)current.GetData();
+                }
+                num++;
+            }
+            Tekla.Structures.Model.Polygon polygon_Instance = new Tekla.Structures.Model.Polygon();
+            polygon_Instance.Points = arrayList;
+            this.inputPoints = Geo.ConvertPolygon(polygon_Instance);
+        }
+
+        private void CreateHandles()
+        {
+            Tekla.Common.Geometry.Vector3 location;
+            for (int i = 0; i < this.inputPoints.Count; i++)
+            {
+                Point point = this.inputPoints[i];
+                double l = point.X;
+                double l2 = point.Y;
+                double l3 = point.Z;
+                location = new Tekla.Common.Geometry.Vector3(l, l2, l3);
+                IPointHandle pointHandle = this.HandleInteractor.CreatePointHandle(location,
+                    HandleLocationType.InputPoint,
+                    default(HandleTargetType),
+                    default(HandleCursorType));
+                pointHandle.DragConfiguration.DrawDragDistance = true;
+                pointHandle.DragConfiguration.DrawTolerationBehavior = false;
+                pointHandle.DragConfiguration.Snapping.SnapStep = SnapStepType.HALF;
+                pointHandle.Events.DragEnded += new HandleTranslationEventHandler<HandleDragEndedEventArgs>(this.OnInputPointDragEnded);
+                pointHandle.Events.DeleteRequested += new HandleEventHandler<HandleEventArgs, bool>(this.OnHandleDeleteRequested);
+                pointHandle.Events.SelectedChanged += new HandleEventHandler<HandleSelectionEventArgs>(this.OnHandleSelectedChanged);
+                // The tag is the index into inputPoints that the delete, drag and selection
+                // handlers use.
+                pointHandle.Tag = i;
+                // Selection only matters for Bezier curves, where it picks the point whose weight
+                // the weight buttons change.
+                pointHandle.KeepsSelection = (this.selectedCurveType == Constants.CurveType.Bezier);
+            }
+            int j = 0;
+            // Bezier curves get handles on their input points only. No insertion midpoints are
+            // offered.
+            if (this.selectedCurveType != Constants.CurveType.Bezier)
+            {
+                using (List<Point>.Enumerator enumerator = this.interpolatedPoints.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        Point current = enumerator.Current;
+                        // Samples that coincide with an input point get no midpoint handle,
+                        // because they already have an input-point handle. j still counts every
+                        // sample, so tags stay valid indexes into interpolatedPoints.
+                        bool flag = this.ContainsInputPoint(current);
+                        if (!flag)
+                        {
+                            location = new Tekla.Common.Geometry.Vector3(current.X, current.Y, current.Z);
+                            IPointHandle pointHandle2 = this.HandleInteractor.CreatePointHandle(location, HandleLocationType.MidPoint, default(HandleTargetType), default(HandleCursorType));
+                            pointHandle2.DragConfiguration.DrawDragDistance = true;
+                            pointHandle2.DragConfiguration.DrawTolerationBehavior = false;
+                            pointHandle2.DragConfiguration.Snapping.SnapStep = SnapStepType.HALF;
+                            pointHandle2.Events.DragEnded += new HandleTranslationEventHandler<HandleDragEndedEventArgs>(this.OnMidPointDragEnded);
+                            pointHandle2.Tag = j;
+                            pointHandle2.KeepsSelection = false;
+                        }
+                        j++;
+                    }
+                    return;
+                }
+            }
+        }
+
+        private void OnHandleSelectedChanged(IHandle handle, HandleStateEventArgs<bool> args)
+        {
+            bool flag = this.selectedCurveType == Constants.CurveType.Bezier;
+            if (flag)
+            {
+                // The tag is only recorded for Bezier curves. The index is stored on the component
+                // so it survives a rebuild of the manipulator.
+                this.selectedPointIndex = (int)handle.Tag;
+                this.component.SetAttribute("CS_IntYYY", this.selectedPointIndex);
+            }
+        }
+
+        private bool OnHandleDeleteRequested(IHandle handle, HandleEventArgs args)
+        {
+            List<Point> list = this.inputPoints;
+            int index = (int)handle.Tag;
+            // The tag is the input point's index. The point is removed and the component is
+            // rebuilt straight away.
+            list.RemoveAt(index);
+            this.ModifyComponent();
+            return true;
+        }
+
+        private void OnMidPointDragEnded(ITranslationHandle handle, HandleDragEndedEventArgs args)
+        {
+            // Interrupted drags leave the points unchanged.
+            bool flag = !args.Interrupted;
+            if (flag)
+            {
+                Tekla.Common.Geometry.Vector3 translation = args.Translation;
+                Point startLocation = new Point(args.StartLocation.X, args.StartLocation.Y, args.StartLocation.Z);
+                Vector vector = new Tekla.Structures.Geometry3d.Vector(translation.X, translation.Y, translation.Z);
+                // Midpoint handle tags index interpolatedPoints, which holds stepCount + 1 points
+                // per segment. Dividing by that count gives the segment's starting input point,
+                // and + 1 inserts the new point after it. For example, with stepCount 2 (3 per
+                // segment), tag 4 gives 4 / 3 + 1 = 2, so the point goes between input points 1
+                // and 2.
+                this.inputPoints.Insert((int)handle.Tag / (this.stepCount + 1) + 1, startLocation + vector);
+                this.ModifyComponent();
+            }
+        }
+
+        private void OnInputPointDragEnded(ITranslationHandle handle, HandleDragEndedEventArgs args)
+        {
+            bool flag = !args.Interrupted;
+            if (flag)
+            {
+                Tekla.Common.Geometry.Vector3 translation = args.Translation;
+                Vector vector = new Tekla.Structures.Geometry3d.Vector(translation.X, translation.Y, translation.Z);
+                // The drag translation is added to the stored input point. The handle's end
+                // location is not used.
+                this.inputPoints[(int)handle.Tag] += vector;
+                this.ModifyComponent();
+            }
+        }
+
+        private List<ArrayList> GetContours(List<Point> points)
+        {
+            double num = 0.0;
+            double num2 = Constants.CurveLength(points);
+            double num4 = 0.0;
+            int radioButton = -1;
+            int radioButton2 = -1;
+            component.GetAttribute("CS_DoubleContourDistance", ref num4);
+            this.component.GetAttribute("CS_RadioButtonCurveType", ref radioButton);
+            this.component.GetAttribute("CS_RadioButtonContourType", ref radioButton2);
+            if (Compare.LE(num4, 0.0))
+            {
+                num4 *= 1000.0;
+            }
+            // At least one contour is used, so the division into equal parts never divides by
+            // zero.
+            if (radioButton2 <= 0)
+            {
+                radioButton2 = 1;
+            }
+            List<ArrayList> list = new List<ArrayList>();
+            // An empty first contour is added for DefineContour to fill. Further contours are
+            // appended through the ref list.
+            list.Add(new ArrayList());
+            for (int j = 0; j < points.Count; j++)
+            {
+                // Type 0 splits the curve into radioButton2 parts of equal length. Other types cut
+                // it at the fixed contour distance.
+                if (radioButton == 0)
+                {
+                    Constants.DefineContour(ref list, j, num2 / (double)radioButton2, ref num, points);
+                }
+                else
+                {
+                    Constants.DefineContour(ref list, j, num4, ref num, points);
+                }
+            }
+            return list;
+        }
+
+        private void CreateLengthTexts()
+        {
+            foreach (ArrayList current in this.GetContours(this.curvePoints))
+            {
+                double num = Constants.CurveLength(current);
+                // Each contour must hold at least one point. The label spans its first to last
+                // point.
+                Point p = current[0] as Point;
+                Point p2 = current[current.Count - 1] as Point;
+                // The length is shown rounded to two decimals.
+                this.CreateLengthText(Math.Round(num, 2).ToString(), p, p2);
+            }
+        }
+
+        private void CreateLengthText(string text, Point startPoint, Point endPoint)
+        {
+            Segment3 segment = new Segment3(new Vector3(startPoint.X, startPoint.Y, startPoint.Z), new Vector3(endPoint.X, endPoint.Y, endPoint.Z));
+            IInteractiveText interactiveText = this.HandleInteractor.CreateInteractiveText(text, segment, TextType.BALLOON_CENTER, null);
+            interactiveText.DragConfiguration.DrawDragDistance = false;
+            interactiveText.DragConfiguration.DrawTolerationBehavior = false;
+        }
+
+        public delegate void UpdatedEvent(PointManipulator p0);
+    }
+}
