@@ -307,7 +307,7 @@ namespace CS_Create_Curve_Net_m119
             }
             else
             {
-                list = this.inputPoints;
+                list = new List<Point>(this.inputPoints);
                 // This branch needs at least two input points. It puts one point halfway between
                 // the first two.
                 Point p = this.inputPoints[0] + this.inputPoints[1]; p.X /= 2.0; p.Y /= 2.0; p.Z /= 2.0;
@@ -510,7 +510,7 @@ namespace CS_Create_Curve_Net_m119
             this.component.GetAttribute("CS_RadioButtonContourType", ref radioButton2);
             if (Compare.LE(num4, 0.0))
             {
-                num4 *= 1000.0;
+                num4 = 1000.0;
             }
             // At least one contour is used, so the division into equal parts never divides by
             // zero.
