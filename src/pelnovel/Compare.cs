@@ -5,7 +5,7 @@ namespace pelnovel {
     /// Comparisons of doubles that take values closer than Tolerance for equal.
     /// </summary>
     public static class Compare {
-        public const double Tolerance = 0.0001;
+        private const double Tolerance = 0.0001;
 
         public static bool EQ(double a, double b) {
             return Math.Abs(a - b) < Tolerance;
