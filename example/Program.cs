@@ -28,13 +28,14 @@ internal static class Program
         foreach (string arg in args)
         {
             string[] attribute = arg.Split('=');
+            double value = attribute.Length == 2 ? Number(attribute[1]) : double.NaN;
             double[] xyz = arg.Split(',').Select(Number).ToArray();
-            if (attribute.Length == 2 && !double.IsNaN(Number(attribute[1])))
+            if (!double.IsNaN(value))
             {
                 if (attribute[1].Contains("."))
-                    component.SetAttribute(attribute[0], Number(attribute[1]));
+                    component.SetAttribute(attribute[0], value);
                 else
-                    component.SetAttribute(attribute[0], (int)Number(attribute[1]));
+                    component.SetAttribute(attribute[0], (int)value);
                 attributeNames.Add(attribute[0]);
             }
             else if (xyz.Length == 3 && !xyz.Any(double.IsNaN))
