@@ -113,6 +113,9 @@ internal static class Program
             case "select 2":
                 handle?.Select();
                 return handle != null;
+            case "deselect 2":
+                handle?.Deselect();
+                return handle != null;
             case "step 2":
             case "weight 2":
                 UpDownButtonControl button = buttons[words[0] == "step" ? 0 : 1];

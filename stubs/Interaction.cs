@@ -38,6 +38,7 @@ namespace Tekla.BIM.DirectManipulation.Services.Interaction
 
     public class HandleStateEventArgs<T> : HandleEventArgs
     {
+        public T NewState { get; internal set; }
     }
 
     public class HandleSelectionEventArgs : HandleStateEventArgs<bool>
@@ -112,9 +113,9 @@ namespace Tekla.BIM.DirectManipulation.Services.Interaction
             return DeleteRequested != null && DeleteRequested(handle, new HandleEventArgs());
         }
 
-        internal void OnSelectedChanged(IHandle handle)
+        internal void OnSelectedChanged(IHandle handle, bool selected)
         {
-            SelectedChanged?.Invoke(handle, new HandleSelectionEventArgs());
+            SelectedChanged?.Invoke(handle, new HandleSelectionEventArgs { NewState = selected });
         }
     }
 
@@ -159,7 +160,12 @@ namespace Tekla.BIM.DirectManipulation.Services.Interaction
 
         public void Select()
         {
-            Events.OnSelectedChanged(this);
+            Events.OnSelectedChanged(this, true);
+        }
+
+        public void Deselect()
+        {
+            Events.OnSelectedChanged(this, false);
         }
     }
 

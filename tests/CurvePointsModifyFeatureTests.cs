@@ -153,6 +153,11 @@ public class CurvePointsModifyFeatureTests
         Assert.True(Handle(HandleLocationType.InputPoint, 2).Delete());
         Assert.Equal(new double[] { 0, 1000, 3000 }, InputPoints().Select(p => p.X));
         Assert.Equal(3, Handles(HandleLocationType.InputPoint).Count);
+        // The last two stay, as the curve needs them.
+        Assert.True(Handle(HandleLocationType.InputPoint, 0).Delete());
+        Assert.False(Handle(HandleLocationType.InputPoint, 0).Delete());
+        Assert.Equal(new double[] { 1000, 3000 }, InputPoints().Select(p => p.X));
+        Assert.Equal(2, Handles(HandleLocationType.InputPoint).Count);
     }
 
     [Fact]
@@ -202,6 +207,12 @@ public class CurvePointsModifyFeatureTests
         Button(1).ClickUp();
         Assert.Equal(new double?[] { null, 2.0, null, null }, Enumerable.Range(0, 4).Select(Weight));
         Assert.NotEqual(straight, Lengths);
+
+        // Deselecting the point gives the buttons back to every point.
+        Handle(HandleLocationType.InputPoint, 1).Deselect();
+        Assert.Equal(-1, Int("CS_IntYYY"));
+        Button(1).ClickUp();
+        Assert.Equal(new double?[] { 1, 3, 1, 1 }, Enumerable.Range(0, 4).Select(Weight));
     }
 
     [Fact]

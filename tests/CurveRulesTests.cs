@@ -118,5 +118,12 @@ public class CurveRulesTests
         Assert.Equal(2.6875, interpolation.Interpolate(1.5, coefficients, x, y), 9);
         Assert.Equal(0, interpolation.Interpolate(2.5, coefficients, x, y));
         Assert.Equal(0, interpolation.Interpolate(-0.5, coefficients, x, y));
+
+        // Two knots give the straight line through them.
+        x = new List<double> { 0, 2 };
+        y = new List<double> { 1, 5 };
+        coefficients = interpolation.CalcCoefficients(x, y);
+        Assert.Equal(new double[] { 2, 2 }, coefficients);
+        Assert.Equal(3, interpolation.Interpolate(1, coefficients, x, y), 9);
     }
 }

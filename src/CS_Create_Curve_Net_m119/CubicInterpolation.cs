@@ -20,9 +20,9 @@ namespace CS_Create_Curve_Net_m119 {
             double[] parsingVectors = VectorInit(inputX.Count);
             double[] results = VectorInit(inputX.Count);
 
-            // End rows give zero second derivative at the ends; with two or fewer points these
+            // End rows give zero second derivative at the ends; with fewer than two points these
             // rows are never built and the solve cannot run.
-            if (inputX.Count > 2) {
+            if (inputX.Count > 1) {
                 equationsCoefficients[0] = VectorInit(inputX.Count);
 
                 Point point1 = new Point(inputX[0], inputY[0]);
@@ -46,7 +46,7 @@ namespace CS_Create_Curve_Net_m119 {
                 parsingVectors[i] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2) + (point3.Y - point2.Y) / Math.Pow(point3.X - point2.X, 2));
             }
 
-            if (inputX.Count > 2) {
+            if (inputX.Count > 1) {
                 equationsCoefficients[inputX.Count - 1] = VectorInit(inputX.Count);
 
                 Point point1 = new Point(inputX[inputX.Count - 2], inputY[inputX.Count - 2]);

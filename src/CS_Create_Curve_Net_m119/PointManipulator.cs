@@ -448,8 +448,16 @@ namespace CS_Create_Curve_Net_m119
             if (flag)
             {
                 // The tag is only recorded for Bezier curves. The index is stored on the component
-                // so it survives a rebuild of the manipulator.
-                this.selectedPointIndex = (int)handle.Tag;
+                // so it survives a rebuild of the manipulator. Deselecting the point clears it, so
+                // the weight buttons go back to every point.
+                if (args.NewState)
+                {
+                    this.selectedPointIndex = (int)handle.Tag;
+                }
+                else if (this.selectedPointIndex == (int)handle.Tag)
+                {
+                    this.selectedPointIndex = -1;
+                }
                 this.component.SetAttribute("CS_IntYYY", this.selectedPointIndex);
             }
         }
@@ -458,6 +466,11 @@ namespace CS_Create_Curve_Net_m119
         {
             List<Point> list = this.inputPoints;
             int index = (int)handle.Tag;
+            // The curve needs two input points, so the last two are kept and the delete is refused.
+            if (list.Count <= 2)
+            {
+                return false;
+            }
             // The tag is the input point's index. The point is removed and the component is
             // rebuilt straight away.
             list.RemoveAt(index);
