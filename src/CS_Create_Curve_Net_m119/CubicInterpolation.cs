@@ -17,8 +17,7 @@ namespace CS_Create_Curve_Net_m119 {
         /// </summary>
         public double[] CalcCoefficients(List<double> inputX, List<double> inputY) {
             double[][] equationsCoefficients = new double[inputX.Count][];
-            double[] parsingVectors = VectorInit(inputX.Count);
-            double[] results = VectorInit(inputX.Count);
+            double[] rightHandSides = VectorInit(inputX.Count);
 
             // End rows give zero second derivative at the ends; with fewer than two points these
             // rows are never built and the solve cannot run.
@@ -30,7 +29,7 @@ namespace CS_Create_Curve_Net_m119 {
 
                 equationsCoefficients[0][0] = 2 / (point2.X - point1.X);
                 equationsCoefficients[0][1] = 1 / (point2.X - point1.X);
-                parsingVectors[0] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2));
+                rightHandSides[0] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2));
             }
 
             for (int i = 1; i < inputX.Count - 1; i++) {
@@ -43,7 +42,7 @@ namespace CS_Create_Curve_Net_m119 {
                 equationsCoefficients[i][i - 1] = 1 / (point2.X - point1.X);
                 equationsCoefficients[i][i] = 2 * (1 / (point2.X - point1.X) + 1 / (point3.X - point2.X));
                 equationsCoefficients[i][i + 1] = 1 / (point3.X - point2.X);
-                parsingVectors[i] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2) + (point3.Y - point2.Y) / Math.Pow(point3.X - point2.X, 2));
+                rightHandSides[i] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2) + (point3.Y - point2.Y) / Math.Pow(point3.X - point2.X, 2));
             }
 
             if (inputX.Count > 1) {
@@ -53,12 +52,9 @@ namespace CS_Create_Curve_Net_m119 {
                 Point point2 = new Point(inputX[inputX.Count - 1], inputY[inputX.Count - 1]);
                 equationsCoefficients[inputX.Count - 1][inputX.Count - 2] = 1 / (point2.X - point1.X);
                 equationsCoefficients[inputX.Count - 1][inputX.Count - 1] = 2 / (point2.X - point1.X);
-                parsingVectors[inputX.Count - 1] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2));
+                rightHandSides[inputX.Count - 1] = 3 * ((point2.Y - point1.Y) / Math.Pow(point2.X - point1.X, 2));
             }
-            // The matrix is solved directly by LU decomposition, not iteratively.
-            results = GaussSeidelMethod(equationsCoefficients, parsingVectors);
-
-            return results;
+            return SolveByLUDecomposition(equationsCoefficients, rightHandSides);
         }
 
         /// <summary>
@@ -96,7 +92,7 @@ namespace CS_Create_Curve_Net_m119 {
         /// Doolittle LU decomposition without pivoting, then forward and back substitution; a zero
         /// pivot gives infinities or NaN.
         /// </summary>
-        private double[] GaussSeidelMethod(double[][] A, double[] b) {
+        private double[] SolveByLUDecomposition(double[][] A, double[] b) {
             double[,] sLU = new double[A.Length, A.Length];   // matrix for the LU
             double sum = 0.0;
 
