@@ -74,10 +74,10 @@ namespace CS_Create_Curve_Net_m119
 
                 // Each segment is sampled stepCount + 1 times.
                 interpolatedPoints = this.GetInterpolatedPoints(stepCount + 1);
-                int matching = -1;
+                int selectedIndex = -1;
                 // If the attribute is absent, the index stays -1, meaning no point is selected.
-                component.GetAttribute("CS_IntYYY", ref matching);
-                selectedPointIndex = matching;
+                component.GetAttribute("CS_IntYYY", ref selectedIndex);
+                selectedPointIndex = selectedIndex;
 
                 // For non-Bezier types the displayed curve is the interpolated one. For Bezier it
                 // is built from weighted control points.
@@ -111,12 +111,12 @@ namespace CS_Create_Curve_Net_m119
             // input point.
             if (this.selectedPointIndex >= 0)
             {
-                double d3 = 0.0;
-                this.component.GetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), ref d3);
+                double weight = 0.0;
+                this.component.GetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), ref weight);
                 // A positive weight drops by one. Anything else is stored as zero.
-                if (Compare.GT(d3, 0.0))
+                if (Compare.GT(weight, 0.0))
                 {
-                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), d3 -= 1.0);
+                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), weight - 1.0);
                 }
                 else
                 {
@@ -127,11 +127,11 @@ namespace CS_Create_Curve_Net_m119
             {
                 for (int i = 0; i < this.inputPoints.Count; i++)
                 {
-                    double d4 = 0.0;
-                    this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref d4);
-                    if (Compare.GT(d4, 0.0))
+                    double weight = 0.0;
+                    this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref weight);
+                    if (Compare.GT(weight, 0.0))
                     {
-                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), d4 -= 1.0);
+                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), weight - 1.0);
                     }
                     else
                     {
@@ -145,13 +145,13 @@ namespace CS_Create_Curve_Net_m119
         {
             if (this.selectedPointIndex >= 0)
             {
-                double d3 = 0.0;
-                this.component.GetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), ref d3);
+                double weight = 0.0;
+                this.component.GetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), ref weight);
                 // A non-negative weight rises by one. A negative stored weight is reset to zero
                 // instead.
-                if (Compare.GE(d3, 0.0))
+                if (Compare.GE(weight, 0.0))
                 {
-                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), d3 += 1.0);
+                    this.component.SetAttribute("CS_DoubleControlPoint" + this.selectedPointIndex.ToString(), weight + 1.0);
                 }
                 else
                 {
@@ -162,11 +162,11 @@ namespace CS_Create_Curve_Net_m119
             {
                 for (int i = 0; i < this.inputPoints.Count; i++)
                 {
-                    double d4 = 0.0;
-                    this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref d4);
-                    if (Compare.GE(d4, 0.0))
+                    double weight = 0.0;
+                    this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref weight);
+                    if (Compare.GE(weight, 0.0))
                     {
-                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), d4 += 1.0);
+                        this.component.SetAttribute("CS_DoubleControlPoint" + i.ToString(), weight + 1.0);
                     }
                     else
                     {
@@ -240,22 +240,17 @@ namespace CS_Create_Curve_Net_m119
 
         private bool ContainsInputPoint(Point point)
         {
-            bool flag = false;
-            using (List<Point>.Enumerator enumerator = this.inputPoints.GetEnumerator())
+            bool found = false;
+            foreach (Point current in this.inputPoints)
             {
-                while (enumerator.MoveNext())
+                if (!Geo.CompareTwoPoints3D(point, current))
                 {
-                    Point current = enumerator.Current;
-                    bool flag3 = Geo.CompareTwoPoints3D(point, current);
-                    if (!flag3)
-                    {
-                        continue;
-                    }
-                    flag = true;
-                    break;
+                    continue;
                 }
+                found = true;
+                break;
             }
-            return flag;
+            return found;
         }
 
 
@@ -265,10 +260,10 @@ namespace CS_Create_Curve_Net_m119
             List<ControlPoint> list = new List<ControlPoint>();
             for (int i = 0; i < this.inputPoints.Count; i++)
             {
-                double num = 0.0;
+                double weight = 0.0;
                 // A point without a stored weight gets weight 0.
-                this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref num);
-                list.Add(new ControlPoint(this.inputPoints[i], num));
+                this.component.GetAttribute("CS_DoubleControlPoint" + i.ToString(), ref weight);
+                list.Add(new ControlPoint(this.inputPoints[i], weight));
             }
             // The total sample count is pointsPerSegment times the number of control points.
             return Constants.GetBezierCurve(pointsPerSegment * list.Count, list);
@@ -283,26 +278,26 @@ namespace CS_Create_Curve_Net_m119
                 // The sample count is (count - 1) segments times pointsPerSegment, plus one for
                 // the last input point. For example, 4 input points and 3 per segment give 3 * 4 -
                 // 2 = 10 samples.
-                double[] array = new double[(pointsPerSegment * count - (pointsPerSegment - 1))];
-                double[] array2 = new double[(pointsPerSegment * count - (pointsPerSegment - 1))];
-                double[] array3 = new double[(pointsPerSegment * count - (pointsPerSegment - 1))];
-                List<double> list2;
-                List<double> list3;
-                List<double> list4;
-                List<double> list5;
-                this.GetCoordinateLists(out list2, out list3, out list4, out list5);
+                double[] xSamples = new double[pointsPerSegment * count - (pointsPerSegment - 1)];
+                double[] ySamples = new double[pointsPerSegment * count - (pointsPerSegment - 1)];
+                double[] zSamples = new double[pointsPerSegment * count - (pointsPerSegment - 1)];
+                List<double> xValues;
+                List<double> yValues;
+                List<double> zValues;
+                List<double> parameters;
+                this.GetCoordinateLists(out xValues, out yValues, out zValues, out parameters);
                 CubicInterpolation cubicInterpolation = new CubicInterpolation(null);
-                double[] array4 = cubicInterpolation.CalcCoefficients(list5, list2);
-                double[] array5 = cubicInterpolation.CalcCoefficients(list5, list3);
-                double[] array6 = cubicInterpolation.CalcCoefficients(list5, list4);
+                double[] xCoefficients = cubicInterpolation.CalcCoefficients(parameters, xValues);
+                double[] yCoefficients = cubicInterpolation.CalcCoefficients(parameters, yValues);
+                double[] zCoefficients = cubicInterpolation.CalcCoefficients(parameters, zValues);
                 // Sample index i is used directly as the curve parameter, so each input point is
                 // reproduced at i = n * pointsPerSegment.
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < xSamples.Length; i++)
                 {
-                    array[i] = cubicInterpolation.Interpolate(i, array4, list5, list2);
-                    array2[i] = cubicInterpolation.Interpolate(i, array5, list5, list3);
-                    array3[i] = cubicInterpolation.Interpolate(i, array6, list5, list4);
-                    list.Add(new Point(array[i], array2[i], array3[i]));
+                    xSamples[i] = cubicInterpolation.Interpolate(i, xCoefficients, parameters, xValues);
+                    ySamples[i] = cubicInterpolation.Interpolate(i, yCoefficients, parameters, yValues);
+                    zSamples[i] = cubicInterpolation.Interpolate(i, zCoefficients, parameters, zValues);
+                    list.Add(new Point(xSamples[i], ySamples[i], zSamples[i]));
                 }
             }
             else
@@ -322,7 +317,7 @@ namespace CS_Create_Curve_Net_m119
             yValues = new List<double>();
             zValues = new List<double>();
             parameters = new List<double>();
-            int num = 0;
+            int index = 0;
             foreach (Point current in this.inputPoints)
             {
                 xValues.Add(current.X);
@@ -331,8 +326,8 @@ namespace CS_Create_Curve_Net_m119
                 // Input point n sits at parameter n * (stepCount + 1). Integer sample indices
                 // therefore land exactly on input points at multiples of the per-segment count,
                 // which matches the stepCount + 1 passed in by the constructor.
-                parameters.Add((double)(num * (this.stepCount + 1)));
-                num++;
+                parameters.Add(index * (this.stepCount + 1));
+                index++;
             }
         }
 
@@ -341,9 +336,9 @@ namespace CS_Create_Curve_Net_m119
             Tekla.Structures.Model.ComponentInput componentInput = new Tekla.Structures.Model.ComponentInput();
             // The edited input points are written back as the component's only input polygon
             // before Modify, so the model rebuilds from them.
-            bool flag = componentInput.AddInputPolygon(Geo.ConvertPolygon(this.inputPoints));
-            bool flag2 = this.component.SetComponentInput(componentInput);
-            bool flag3 = this.component.Modify();
+            componentInput.AddInputPolygon(Geo.ConvertPolygon(this.inputPoints));
+            this.component.SetComponentInput(componentInput);
+            this.component.Modify();
             // After the component is modified, this instance stops reacting to the controls. Only
             // the Updated event is raised from here on.
             this.stepControl.UpButtonClicked -= new ControlEventHandler(this.OnStepUp);
@@ -357,8 +352,7 @@ namespace CS_Create_Curve_Net_m119
 
         private void OnUpdated()
         {
-            bool flag = this.Updated != null;
-            if (flag)
+            if (this.Updated != null)
             {
                 this.Updated(this);
             }
@@ -366,21 +360,21 @@ namespace CS_Create_Curve_Net_m119
 
         private void ReadInputPoints()
         {
-            int num = 0;
+            int index = 0;
             System.Collections.ArrayList arrayList = new System.Collections.ArrayList();
             // Only the first input item is read, and its data is taken as the list of polygon
             // points.
             foreach (Tekla.Structures.Model.InputItem current in component.GetComponentInput())
             {
-                if (num == 0)
+                if (index == 0)
                 {
                     arrayList = (System.Collections.ArrayList)current.GetData();
                 }
-                num++;
+                index++;
             }
-            Tekla.Structures.Model.Polygon polygon_Instance = new Tekla.Structures.Model.Polygon();
-            polygon_Instance.Points = arrayList;
-            this.inputPoints = Geo.ConvertPolygon(polygon_Instance);
+            Tekla.Structures.Model.Polygon polygon = new Tekla.Structures.Model.Polygon();
+            polygon.Points = arrayList;
+            this.inputPoints = Geo.ConvertPolygon(polygon);
         }
 
         private void CreateHandles()
@@ -389,10 +383,7 @@ namespace CS_Create_Curve_Net_m119
             for (int i = 0; i < this.inputPoints.Count; i++)
             {
                 Point point = this.inputPoints[i];
-                double l = point.X;
-                double l2 = point.Y;
-                double l3 = point.Z;
-                location = new Tekla.Common.Geometry.Vector3(l, l2, l3);
+                location = new Tekla.Common.Geometry.Vector3(point.X, point.Y, point.Z);
                 IPointHandle pointHandle = this.HandleInteractor.CreatePointHandle(location,
                     HandleLocationType.InputPoint,
                     default(HandleTargetType),
@@ -415,37 +406,30 @@ namespace CS_Create_Curve_Net_m119
             // offered.
             if (this.selectedCurveType != Constants.CurveType.Bezier)
             {
-                using (List<Point>.Enumerator enumerator = this.interpolatedPoints.GetEnumerator())
+                foreach (Point current in this.interpolatedPoints)
                 {
-                    while (enumerator.MoveNext())
+                    // Samples that coincide with an input point get no midpoint handle, because
+                    // they already have an input-point handle. j still counts every sample, so
+                    // tags stay valid indexes into interpolatedPoints.
+                    if (!this.ContainsInputPoint(current))
                     {
-                        Point current = enumerator.Current;
-                        // Samples that coincide with an input point get no midpoint handle,
-                        // because they already have an input-point handle. j still counts every
-                        // sample, so tags stay valid indexes into interpolatedPoints.
-                        bool flag = this.ContainsInputPoint(current);
-                        if (!flag)
-                        {
-                            location = new Tekla.Common.Geometry.Vector3(current.X, current.Y, current.Z);
-                            IPointHandle pointHandle2 = this.HandleInteractor.CreatePointHandle(location, HandleLocationType.MidPoint, default(HandleTargetType), default(HandleCursorType));
-                            pointHandle2.DragConfiguration.DrawDragDistance = true;
-                            pointHandle2.DragConfiguration.DrawTolerationBehavior = false;
-                            pointHandle2.DragConfiguration.Snapping.SnapStep = SnapStepType.HALF;
-                            pointHandle2.Events.DragEnded += new HandleTranslationEventHandler<HandleDragEndedEventArgs>(this.OnMidPointDragEnded);
-                            pointHandle2.Tag = j;
-                            pointHandle2.KeepsSelection = false;
-                        }
-                        j++;
+                        location = new Tekla.Common.Geometry.Vector3(current.X, current.Y, current.Z);
+                        IPointHandle midPointHandle = this.HandleInteractor.CreatePointHandle(location, HandleLocationType.MidPoint, default(HandleTargetType), default(HandleCursorType));
+                        midPointHandle.DragConfiguration.DrawDragDistance = true;
+                        midPointHandle.DragConfiguration.DrawTolerationBehavior = false;
+                        midPointHandle.DragConfiguration.Snapping.SnapStep = SnapStepType.HALF;
+                        midPointHandle.Events.DragEnded += new HandleTranslationEventHandler<HandleDragEndedEventArgs>(this.OnMidPointDragEnded);
+                        midPointHandle.Tag = j;
+                        midPointHandle.KeepsSelection = false;
                     }
-                    return;
+                    j++;
                 }
             }
         }
 
         private void OnHandleSelectedChanged(IHandle handle, HandleStateEventArgs<bool> args)
         {
-            bool flag = this.selectedCurveType == Constants.CurveType.Bezier;
-            if (flag)
+            if (this.selectedCurveType == Constants.CurveType.Bezier)
             {
                 // The tag is only recorded for Bezier curves. The index is stored on the component
                 // so it survives a rebuild of the manipulator. Deselecting the point clears it, so
@@ -464,16 +448,15 @@ namespace CS_Create_Curve_Net_m119
 
         private bool OnHandleDeleteRequested(IHandle handle, HandleEventArgs args)
         {
-            List<Point> list = this.inputPoints;
             int index = (int)handle.Tag;
             // The curve needs two input points, so the last two are kept and the delete is refused.
-            if (list.Count <= 2)
+            if (this.inputPoints.Count <= 2)
             {
                 return false;
             }
             // The tag is the input point's index. The point is removed and the component is
             // rebuilt straight away.
-            list.RemoveAt(index);
+            this.inputPoints.RemoveAt(index);
             this.ModifyComponent();
             return true;
         }
@@ -481,8 +464,7 @@ namespace CS_Create_Curve_Net_m119
         private void OnMidPointDragEnded(ITranslationHandle handle, HandleDragEndedEventArgs args)
         {
             // Interrupted drags leave the points unchanged.
-            bool flag = !args.Interrupted;
-            if (flag)
+            if (!args.Interrupted)
             {
                 Tekla.Common.Geometry.Vector3 translation = args.Translation;
                 Point startLocation = new Point(args.StartLocation.X, args.StartLocation.Y, args.StartLocation.Z);
@@ -499,8 +481,7 @@ namespace CS_Create_Curve_Net_m119
 
         private void OnInputPointDragEnded(ITranslationHandle handle, HandleDragEndedEventArgs args)
         {
-            bool flag = !args.Interrupted;
-            if (flag)
+            if (!args.Interrupted)
             {
                 Tekla.Common.Geometry.Vector3 translation = args.Translation;
                 Vector vector = new Tekla.Structures.Geometry3d.Vector(translation.X, translation.Y, translation.Z);
@@ -513,23 +494,23 @@ namespace CS_Create_Curve_Net_m119
 
         private List<ArrayList> GetContours(List<Point> points)
         {
-            double num = 0.0;
-            double num2 = Constants.CurveLength(points);
-            double num4 = 0.0;
-            int radioButton = -1;
-            int radioButton2 = -1;
-            component.GetAttribute("CS_DoubleContourDistance", ref num4);
-            this.component.GetAttribute("CS_RadioButtonCurveType", ref radioButton);
-            this.component.GetAttribute("CS_RadioButtonContourType", ref radioButton2);
-            if (Compare.LE(num4, 0.0))
+            double segmentsLength = 0.0;
+            double curveLength = Constants.CurveLength(points);
+            double contourDistance = 0.0;
+            int divisionType = -1;
+            int contourCount = -1;
+            component.GetAttribute("CS_DoubleContourDistance", ref contourDistance);
+            this.component.GetAttribute("CS_RadioButtonCurveType", ref divisionType);
+            this.component.GetAttribute("CS_RadioButtonContourType", ref contourCount);
+            if (Compare.LE(contourDistance, 0.0))
             {
-                num4 = 1000.0;
+                contourDistance = 1000.0;
             }
             // At least one contour is used, so the division into equal parts never divides by
             // zero.
-            if (radioButton2 <= 0)
+            if (contourCount <= 0)
             {
-                radioButton2 = 1;
+                contourCount = 1;
             }
             List<ArrayList> list = new List<ArrayList>();
             // An empty first contour is added for DefineContour to fill. Further contours are
@@ -537,15 +518,15 @@ namespace CS_Create_Curve_Net_m119
             list.Add(new ArrayList());
             for (int j = 0; j < points.Count; j++)
             {
-                // Type 0 splits the curve into radioButton2 parts of equal length. Other types cut
+                // Type 0 splits the curve into contourCount parts of equal length. Other types cut
                 // it at the fixed contour distance.
-                if (radioButton == 0)
+                if (divisionType == 0)
                 {
-                    Constants.DefineContour(ref list, j, num2 / (double)radioButton2, ref num, points);
+                    Constants.DefineContour(ref list, j, curveLength / contourCount, ref segmentsLength, points);
                 }
                 else
                 {
-                    Constants.DefineContour(ref list, j, num4, ref num, points);
+                    Constants.DefineContour(ref list, j, contourDistance, ref segmentsLength, points);
                 }
             }
             return list;
@@ -555,13 +536,13 @@ namespace CS_Create_Curve_Net_m119
         {
             foreach (ArrayList current in this.GetContours(this.curvePoints))
             {
-                double num = Constants.CurveLength(current);
+                double length = Constants.CurveLength(current);
                 // Each contour must hold at least one point. The label spans its first to last
                 // point.
-                Point p = current[0] as Point;
-                Point p2 = current[current.Count - 1] as Point;
+                Point startPoint = current[0] as Point;
+                Point endPoint = current[current.Count - 1] as Point;
                 // The length is shown rounded to two decimals.
-                this.CreateLengthText(Math.Round(num, 2).ToString(), p, p2);
+                this.CreateLengthText(Math.Round(length, 2).ToString(), startPoint, endPoint);
             }
         }
 
@@ -573,6 +554,6 @@ namespace CS_Create_Curve_Net_m119
             interactiveText.DragConfiguration.DrawTolerationBehavior = false;
         }
 
-        public delegate void UpdatedEvent(PointManipulator p0);
+        public delegate void UpdatedEvent(PointManipulator manipulator);
     }
 }
