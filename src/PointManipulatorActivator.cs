@@ -8,22 +8,22 @@ using Tekla.Structures.Model;
 
 internal class PointManipulatorActivator : ManipulationFeatureBase
 {
-    private readonly UpDownButtonControl firstUpDownButton;
+    private readonly UpDownButtonControl stepControl;
 
-    private readonly UpDownButtonControl secondUpDownButton;
+    private readonly UpDownButtonControl weightControl;
 
-    private readonly DropDownListControl firstDropDownList;
+    private readonly DropDownListControl createTypeControl;
 
-    private readonly DropDownListControl secondDropDownList;
+    private readonly DropDownListControl curveTypeControl;
 
-    internal PointManipulatorActivator(IFeatureConnection connection, UpDownButtonControl firstUpDownButton, UpDownButtonControl secondUpDownButton, DropDownListControl firstDropDownList,
-        DropDownListControl secondDropDownList)
+    internal PointManipulatorActivator(IFeatureConnection connection, UpDownButtonControl stepControl, UpDownButtonControl weightControl, DropDownListControl createTypeControl,
+        DropDownListControl curveTypeControl)
         : base(connection)
     {
-        this.firstUpDownButton = firstUpDownButton;
-        this.secondUpDownButton = secondUpDownButton;
-        this.firstDropDownList = firstDropDownList;
-        this.secondDropDownList = secondDropDownList;
+        this.stepControl = stepControl;
+        this.weightControl = weightControl;
+        this.createTypeControl = createTypeControl;
+        this.curveTypeControl = curveTypeControl;
     }
 
     internal override void __n5af0acca57065538ce20fc86()
@@ -32,9 +32,9 @@ internal class PointManipulatorActivator : ManipulationFeatureBase
         {
             // The component is selected before the manipulator is created, and the result of
             // Select is not checked.
-            bool flag = ((ModelObject)this.awx).Select();
-            PointManipulator pointManipulator = new PointManipulator(this.awy.Component, this.firstUpDownButton, this.secondUpDownButton, this.firstDropDownList,
-                this.secondDropDownList);
+            this.awx.Select();
+            PointManipulator pointManipulator = new PointManipulator(this.awy.Component, this.stepControl, this.weightControl, this.createTypeControl,
+                this.curveTypeControl);
             // Each point change triggers the base refresh, so the component updates after every
             // edit.
             pointManipulator.Updated += new PointManipulator.UpdatedEvent(this.OnPointManipulatorUpdated);
