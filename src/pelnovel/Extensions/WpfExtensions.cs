@@ -55,10 +55,10 @@ namespace pelnovel.Extensions {
         public static IEnumerable<T> FindVisualChildren<T>(this DependencyObject root) where T : DependencyObject {
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(root); ++i) {
                 var child = VisualTreeHelper.GetChild(root, i);
-                var children = child as T;
+                var match = child as T;
 
-                if (children != null) {
-                    yield return children;
+                if (match != null) {
+                    yield return match;
                 }
 
                 foreach (var childOfChild in child.FindVisualChildren<T>())
@@ -98,12 +98,12 @@ namespace pelnovel.Extensions {
 
                 foreach (string part in parts) {
                     if (part == @"\") {
-                        current = (DependencyObject)VisualTreeHelper.GetChild(current, 0);
+                        current = VisualTreeHelper.GetChild(current, 0);
                         continue;
                     }
 
                     if (part == @"\\") {
-                        current = (DependencyObject)VisualTreeHelper.GetChild(current, (VisualTreeHelper.GetChildrenCount(current) - 1));
+                        current = VisualTreeHelper.GetChild(current, VisualTreeHelper.GetChildrenCount(current) - 1);
                         continue;
                     }
 
